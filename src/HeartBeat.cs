@@ -50,12 +50,11 @@ namespace HeartBeat
             {
                 // Each beat writes this same value, which matches the start value passed from
                 // Main.
-                ushort num = 54321;
-                nData = PLC62541ConnectionClient.WriteHeartBeatPLCValue<ushort>(num, heartValue); //存心跳数据到PLC
+                nData = PLC62541ConnectionClient.WriteHeartBeatPLCValue<ushort>(54321, heartValue); //存心跳数据到PLC
             }
             catch (Exception ex)
             {
-                EMLogger.LogException("心跳包写入异常：" + heartValue + "  ：" + ex.Message.ToString(), true);
+                EMLogger.LogException("心跳包写入异常：" + heartValue + "  ：" + ex.Message, true);
             }
 
             return nData;
