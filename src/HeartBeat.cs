@@ -42,7 +42,7 @@ namespace HeartBeat
         /// <returns>心跳数据</returns>
         internal static int SendHeartData()
         {
-            string heartValue = "X_PLC_X2DVersion2_0_RESOURCE0__INSTANCE1_AUXILIARYLISTEN_COMMUNICATIONCHECK_NHEARTBEAT";
+            string strHeartBeatNode = "X_PLC_X2DVersion2_0_RESOURCE0__INSTANCE1_AUXILIARYLISTEN_COMMUNICATIONCHECK_NHEARTBEAT";
             // Stays -1 when the write throws, so callers can tell a failed beat from a written
             // one.
             int nData = -1;
@@ -50,11 +50,11 @@ namespace HeartBeat
             {
                 // Each beat writes this same value, which matches the start value passed from
                 // Main.
-                nData = PLC62541ConnectionClient.WriteHeartBeatPLCValue<ushort>(54321, heartValue); //存心跳数据到PLC
+                nData = PLC62541ConnectionClient.WriteHeartBeatPLCValue<ushort>(54321, strHeartBeatNode); //存心跳数据到PLC
             }
             catch (Exception ex)
             {
-                EMLogger.LogException("心跳包写入异常：" + heartValue + "  ：" + ex.Message, true);
+                EMLogger.LogException("心跳包写入异常：" + strHeartBeatNode + "  ：" + ex.Message, true);
             }
 
             return nData;
